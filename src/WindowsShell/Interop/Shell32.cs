@@ -6,6 +6,13 @@ namespace WindowsShell.Interop
 	using WindowsShell.Nspace;
 	using WindowsShell.Interop;
 	/// <summary>
+	/// Shell formats are registered at run time, and their ids are cast to this.
+	/// </summary>
+	[CLSCompliant(false)]
+	public enum CLIPFORMAT : ushort
+	{
+	}
+	/// <summary>
 	/// Callers combine CMF values as bit flags, and CMF_NORMAL means no bit is set.
 	/// </summary>
 	[CLSCompliant(false)]
@@ -79,6 +86,16 @@ namespace WindowsShell.Interop
 		SLR_NOTRACK =       0x20,
 		SLR_UPDATE =        0x4
 	}
+	[Flags]
+	[CLSCompliant(false)]
+	public enum ExtractIconFlags : uint
+	{
+	}
+	[Flags]
+	[CLSCompliant(false)]
+	public enum ExtractIconOptions : uint
+	{
+	}
 	[CLSCompliant(false)]
 	public struct FOLDERSETTINGS 
 	{
@@ -120,7 +137,7 @@ namespace WindowsShell.Interop
 	{
 		public uint cfFormat;
 		public IntPtr ptd;
-		public DeviceAspects dwAspect;
+		public DVASPECT dwAspect;
 		public long lindex;
 		public StorageMedia tymed;
 	}
@@ -140,7 +157,7 @@ namespace WindowsShell.Interop
 		[PreserveSig()]
 		void OnDataChange([In] ref FormatEtc pFormatetc, [In] ref StgMedium pStgmed);
 		[PreserveSig()]
-		void OnViewChange([In] DeviceAspects dwAspect, [In] Int64 lindex);
+		void OnViewChange([In] DVASPECT dwAspect, [In] Int64 lindex);
 		[PreserveSig()]
 		void OnRename([In] IntPtr pmk);
 		[PreserveSig()]
@@ -355,5 +372,20 @@ namespace WindowsShell.Interop
 		/// </summary>
 		[PreserveSig()]
 		int Initialize(IntPtr pidlFolder, IntPtr lpdobj, uint hKeyProgID);
+	}
+	/// <summary>
+	/// The native SHELLDETAILS with its STRRET in the STRRET_WSTR case (uType 0): the text is a
+	/// CoTaskMem wide string, and unionRest fills the union out to its native 260 bytes.
+	/// </summary>
+	[CLSCompliant(false)]
+	public struct ShellDetails
+	{
+		public int fmt;
+		public int cxChar;
+		public UInt32 uType;
+		[MarshalAs(UnmanagedType.LPWStr)]
+		public string pOleStr;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=256)]
+		public byte[] unionRest;
 	}
 }
