@@ -31,11 +31,6 @@ namespace WindowsShell.Tests
 		[UnmanagedFunctionPointer(CallingConvention.StdCall)]
 		delegate int GetDetailsOfCall(IntPtr self, IntPtr pidl, UInt32 iColumn, IntPtr psd);
 
-		static IntPtr NativeList(params byte[][] ids)
-		{
-			return new ItemIdListMarshaler().MarshalManagedToNative(new ItemIdList(ids));
-		}
-
 		[Fact]
 		public void ShellCallsGetDetailsOfThroughTheVtable()
 		{
@@ -81,7 +76,7 @@ namespace WindowsShell.Tests
 		public void ListKeepsItsIdsThroughNativeAndBack()
 		{
 			ItemIdListMarshaler marshaler = new ItemIdListMarshaler();
-			IntPtr pidl = NativeList(Encoding.Unicode.GetBytes("Documents"), new byte[0], new byte[] { 7 });
+			IntPtr pidl = marshaler.MarshalManagedToNative(new ItemIdList(new byte[][] { Encoding.Unicode.GetBytes("Documents"), new byte[0], new byte[] { 7 } }));
 			ItemIdList list = (ItemIdList)marshaler.MarshalNativeToManaged(pidl);
 			Assert.Equal(new byte[] { 20, 0 }, ReadBytes(pidl, 2));
 			Assert.Equal(new byte[] { 0, 0 }, ReadBytes(new IntPtr(pidl.ToInt64() + 20 + 2 + 3), 2));
@@ -91,7 +86,7 @@ namespace WindowsShell.Tests
 			Assert.Empty(list.Ids[1]);
 			Assert.Equal(new byte[] { 7 }, list.Ids[2]);
 
-			IntPtr desktop = NativeList();
+			IntPtr desktop = marshaler.MarshalManagedToNative(new ItemIdList(new byte[0][]));
 			Assert.Equal(new byte[] { 0, 0 }, ReadBytes(desktop, 2));
 			Assert.Empty(((ItemIdList)marshaler.MarshalNativeToManaged(desktop)).Ids);
 			marshaler.CleanUpNativeData(desktop);
