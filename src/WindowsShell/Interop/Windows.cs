@@ -447,7 +447,7 @@ namespace WindowsShell.Interop
 	   /// from not handled without an exception.
 	   /// </summary>
 	   [MethodImplAttribute(MethodImplOptions.PreserveSig)]
-	   long TranslateAcceleratorA(System.IntPtr pmsg);
+	   int TranslateAcceleratorA(System.IntPtr pmsg);
 	   void EnableModeless(bool fEnable);
 	   void UIActivate(uint uState);
 	   void Refresh();
@@ -457,23 +457,38 @@ namespace WindowsShell.Interop
 	   void CreateViewWindow(System.IntPtr psvPrevious, ref FOLDERSETTINGS pfs, WindowsShell.Interop.IShellBrowser psb, ref WindowsShell.Interop.RECT prcView, ref System.IntPtr phWnd);
 	   void DestroyViewWindow();
 	   void GetCurrentInfo(ref FOLDERSETTINGS pfs);
-	   void AddPropertySheetPages(long dwReserved, ref System.IntPtr pfnPtr, int lparam);
+	   void AddPropertySheetPages(uint dwReserved, System.IntPtr pfnPtr, int lparam);
 	   void SaveViewState();
 	   void SelectItem(System.IntPtr pidlItem, uint uFlags);
 	   /// <summary>
 	   /// PreserveSig lets a failed lookup come back as an HRESULT rather than an exception.
 	   /// </summary>
 	   [MethodImplAttribute(MethodImplOptions.PreserveSig)]
-	   long GetItemObject(uint uItem, ref System.Guid riid, ref System.IntPtr ppv);
+	   int GetItemObject(uint uItem, ref System.Guid riid, ref System.IntPtr ppv);
 	}
 
 	/// <summary>
-	/// Extends IShellView, so its members follow the inherited ones in the vtable and their order
-	/// must stay fixed.
+	/// COM interop does not inherit base slots, so IShellView's members are declared again first,
+	/// in their vtable order, and this order must stay fixed.
 	/// </summary>
 	[ComImportAttribute(), GuidAttribute("88E39E80-3578-11CF-AE69-08002B2E1262"), InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
 	[CLSCompliant(false)]
 	public interface IShellView2 : Interop.IShellView {
+	   new void GetWindow(out System.IntPtr phwnd);
+	   new void ContextSensitiveHelp(bool fEnterMode);
+	   [MethodImplAttribute(MethodImplOptions.PreserveSig)]
+	   new int TranslateAcceleratorA(System.IntPtr pmsg);
+	   new void EnableModeless(bool fEnable);
+	   new void UIActivate(uint uState);
+	   new void Refresh();
+	   new void CreateViewWindow(System.IntPtr psvPrevious, ref FOLDERSETTINGS pfs, WindowsShell.Interop.IShellBrowser psb, ref WindowsShell.Interop.RECT prcView, ref System.IntPtr phWnd);
+	   new void DestroyViewWindow();
+	   new void GetCurrentInfo(ref FOLDERSETTINGS pfs);
+	   new void AddPropertySheetPages(uint dwReserved, System.IntPtr pfnPtr, int lparam);
+	   new void SaveViewState();
+	   new void SelectItem(System.IntPtr pidlItem, uint uFlags);
+	   [MethodImplAttribute(MethodImplOptions.PreserveSig)]
+	   new int GetItemObject(uint uItem, ref System.Guid riid, ref System.IntPtr ppv);
 	   void GetView(out Guid pvid, uint uView);
 	   void CreateViewWindow2(IntPtr lpParams);
 	   void HandleRename(System.IntPtr pidlNew);
