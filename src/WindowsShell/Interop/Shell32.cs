@@ -289,14 +289,15 @@ namespace WindowsShell.Interop
 	Guid("B196B28D-BAB4-101A-B69C-00AA00341D07"), CLSCompliant(false)]
 	public interface IPropertyPage
 	{
-		void SetPageSite(ref IPropertyPageSite pPageSite);
-		void Activate(IntPtr hWndParent, RECT pRect, bool bModal);
+		void SetPageSite(IPropertyPageSite pPageSite);
+		void Activate(IntPtr hWndParent, ref RECT pRect, bool bModal);
 		void Deactivate();
 		void GetPageInfo(ref PROPPAGEINFO pPageInfo);
 		void SetObjects(UInt32 cObjects, IntPtr ppUnk);
 		void Show(UInt32 nCmdShow);
 		void Move(ref RECT pRect);
-		void IsPageDirty();
+		[PreserveSig()]
+		int IsPageDirty();
 		void Apply();
 		void Help(string pszHelpDir);
 		void TranslateAccelerator(ref MSG pMsg);
@@ -308,7 +309,7 @@ namespace WindowsShell.Interop
 	{
 		void OnStatusChange(UInt32 dwFlags);
 		void GetLocaleID(ref UInt32 LocaleID);
-		void GetPageContainer(ref object ppUnk);
+		void GetPageContainer([MarshalAs(UnmanagedType.IUnknown)] out object ppUnk);
 		void TranslateAccelerator(ref MSG pMsg);
 	}
 	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), 
