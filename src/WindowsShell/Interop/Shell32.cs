@@ -138,7 +138,7 @@ namespace WindowsShell.Interop
 		public uint cfFormat;
 		public IntPtr ptd;
 		public DVASPECT dwAspect;
-		public long lindex;
+		public Int32 lindex;
 		public StorageMedia tymed;
 	}
 	
@@ -157,7 +157,7 @@ namespace WindowsShell.Interop
 		[PreserveSig()]
 		void OnDataChange([In] ref FormatEtc pFormatetc, [In] ref StgMedium pStgmed);
 		[PreserveSig()]
-		void OnViewChange([In] DVASPECT dwAspect, [In] Int64 lindex);
+		void OnViewChange([In] DVASPECT dwAspect, [In] Int32 lindex);
 		[PreserveSig()]
 		void OnRename([In] IntPtr pmk);
 		[PreserveSig()]
@@ -176,7 +176,7 @@ namespace WindowsShell.Interop
 		[PreserveSig()]
 		Int32 GetData(ref FORMATETC a, ref STGMEDIUM b);
 		[PreserveSig()]
-		void GetDataHere(Int32 a, ref STGMEDIUM b);
+		Int32 GetDataHere(Int32 a, ref STGMEDIUM b);
 		[PreserveSig()]
 		Int32 QueryGetData(Int32 a);
 		[PreserveSig()]
@@ -184,13 +184,13 @@ namespace WindowsShell.Interop
 		[PreserveSig()]
 		Int32 SetData(Int32 a, Int32 b, Int32 c);
 		[PreserveSig()]
-		Int32 EnumFormatEtc(UInt32 a, ref Object b);
+		Int32 EnumFormatEtc(UInt32 a, [MarshalAs(UnmanagedType.Interface)] out IEnumFormatEtc b);
 		[PreserveSig()]
-		Int32 DAdvise(Int32 a, UInt32 b, Object c, ref UInt32 d);
+		Int32 DAdvise(Int32 a, UInt32 b, IAdviseSink c, ref UInt32 d);
 		[PreserveSig()]
 		Int32 DUnadvise(UInt32 a);
 		[PreserveSig()]
-		Int32 EnumDAdvise(ref Object a);
+		Int32 EnumDAdvise([MarshalAs(UnmanagedType.IUnknown)] out Object a);
 	}
 
 	[ComImport(), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), 
@@ -215,10 +215,10 @@ namespace WindowsShell.Interop
 		/// SizeParamIndex 0 sizes rgelt from celt.
 		/// </summary>
 		[PreserveSig]
-		int Next ([In] ulong celt, 
+		int Next ([In] uint celt, 
 			[Out, MarshalAs( UnmanagedType.LPArray, SizeParamIndex = 0)] FormatEtc[] rgelt,
-			out ulong pceltFetched);
-		void Skip([In] ulong celt);
+			out uint pceltFetched);
+		void Skip([In] uint celt);
 		void Reset();
 		void Clone([MarshalAs(UnmanagedType.Interface)] out IEnumFormatEtc ppenum);
 	}

@@ -312,7 +312,7 @@ namespace WindowsShell.Interop
 	/// <summary>
 	/// Specifies a type of storage, for use in structures STGMEDIUM and FORMATETC
 	/// </summary>
-	public enum StorageMedia : long {
+	public enum StorageMedia : int {
 		/// <summary>
 		/// No type specified
 		/// </summary>
