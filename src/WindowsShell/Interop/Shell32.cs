@@ -238,7 +238,7 @@ namespace WindowsShell.Interop
 			[In()] IntPtr szIconFile, [In] 
 			UInt32 cchMax, out Int32 piIndex, out ExtractIconFlags pwFlags);
 		[PreserveSig()]
-		int Extract([In, MarshalAs(UnmanagedType.LPTStr)] string pszFile, UInt32 nIconIndex,
+		int Extract([In, MarshalAs(UnmanagedType.LPStr)] string pszFile, UInt32 nIconIndex,
 			[Out] IntPtr phiconLarge, [Out] IntPtr phiconSmall, [In] UInt32 nIconSize);
 	}
 
