@@ -32,15 +32,15 @@ namespace WindowsShell.Tests
 		{
 			public Formats Formats = new Formats();
 
-			public Int32 GetData(ref WindowsShell.Interop.FORMATETC a, ref STGMEDIUM b) { return 1; }
-			public Int32 GetDataHere(Int32 a, ref STGMEDIUM b) { return 1; }
-			public Int32 QueryGetData(Int32 a) { return 1; }
-			public Int32 GetCanonicalFormatEtc(Int32 a, ref Int32 b) { return 1; }
-			public Int32 SetData(Int32 a, Int32 b, Int32 c) { return 1; }
-			public Int32 EnumFormatEtc(UInt32 a, out IEnumFormatEtc b) { b = Formats; return 0; }
-			public Int32 DAdvise(Int32 a, UInt32 b, IAdviseSink c, ref UInt32 d) { return 1; }
-			public Int32 DUnadvise(UInt32 a) { return 1; }
-			public Int32 EnumDAdvise(out Object a) { a = null; return 1; }
+			public Int32 GetData(ref WindowsShell.Interop.FORMATETC pformatetcIn, ref STGMEDIUM pmedium) { return 1; }
+			public Int32 GetDataHere(Int32 pformatetc, ref STGMEDIUM pmedium) { return 1; }
+			public Int32 QueryGetData(Int32 pformatetc) { return 1; }
+			public Int32 GetCanonicalFormatEtc(Int32 pformatetcIn, ref Int32 pformatetcOut) { return 1; }
+			public Int32 SetData(Int32 pformatetc, Int32 pmedium, Int32 fRelease) { return 1; }
+			public Int32 EnumFormatEtc(UInt32 dwDirection, out IEnumFormatEtc ppenumFormatEtc) { ppenumFormatEtc = Formats; return 0; }
+			public Int32 DAdvise(Int32 pformatetc, UInt32 advf, IAdviseSink pAdvSink, ref UInt32 pdwConnection) { return 1; }
+			public Int32 DUnadvise(UInt32 dwConnection) { return 1; }
+			public Int32 EnumDAdvise(out Object ppenumAdvise) { ppenumAdvise = null; return 1; }
 		}
 
 		/// <summary>

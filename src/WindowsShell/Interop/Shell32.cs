@@ -174,23 +174,23 @@ namespace WindowsShell.Interop
 	public interface IDataObject
 	{
 		[PreserveSig()]
-		Int32 GetData(ref FORMATETC a, ref STGMEDIUM b);
+		Int32 GetData(ref FORMATETC pformatetcIn, ref STGMEDIUM pmedium);
 		[PreserveSig()]
-		Int32 GetDataHere(Int32 a, ref STGMEDIUM b);
+		Int32 GetDataHere(Int32 pformatetc, ref STGMEDIUM pmedium);
 		[PreserveSig()]
-		Int32 QueryGetData(Int32 a);
+		Int32 QueryGetData(Int32 pformatetc);
 		[PreserveSig()]
-		Int32 GetCanonicalFormatEtc(Int32 a, ref Int32 b);
+		Int32 GetCanonicalFormatEtc(Int32 pformatetcIn, ref Int32 pformatetcOut);
 		[PreserveSig()]
-		Int32 SetData(Int32 a, Int32 b, Int32 c);
+		Int32 SetData(Int32 pformatetc, Int32 pmedium, Int32 fRelease);
 		[PreserveSig()]
-		Int32 EnumFormatEtc(UInt32 a, [MarshalAs(UnmanagedType.Interface)] out IEnumFormatEtc b);
+		Int32 EnumFormatEtc(UInt32 dwDirection, [MarshalAs(UnmanagedType.Interface)] out IEnumFormatEtc ppenumFormatEtc);
 		[PreserveSig()]
-		Int32 DAdvise(Int32 a, UInt32 b, IAdviseSink c, ref UInt32 d);
+		Int32 DAdvise(Int32 pformatetc, UInt32 advf, IAdviseSink pAdvSink, ref UInt32 pdwConnection);
 		[PreserveSig()]
-		Int32 DUnadvise(UInt32 a);
+		Int32 DUnadvise(UInt32 dwConnection);
 		[PreserveSig()]
-		Int32 EnumDAdvise([MarshalAs(UnmanagedType.IUnknown)] out Object a);
+		Int32 EnumDAdvise([MarshalAs(UnmanagedType.IUnknown)] out Object ppenumAdvise);
 	}
 
 	[ComImport(), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), 
